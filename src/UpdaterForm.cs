@@ -34,6 +34,7 @@ namespace MessagesUpdater
             catch (WebException ex) {
                 MessageBox.Show(ex.Message + Environment.NewLine + "Попробуйте позже...", "Ошибка проверки версии...");
                 this.Close();
+                Environment.Exit(0);
             }
             using (StreamReader streamreader = new StreamReader(response.GetResponseStream()))
             {
@@ -113,7 +114,7 @@ namespace MessagesUpdater
                     //Если нет - используются настройки по умолчанию.
                 }
             }
-            Process[] Processes = Process.GetProcesses();
+            Process[] Processes = Process.GetProcessesByName("Messages");
             foreach (Process Proc in Processes)
             {
                 if (Proc.ProcessName == "Messages")
