@@ -74,6 +74,8 @@ namespace MessagesUpdater
                 StreamReader r = new StreamReader(fs, Encoding.Default);
                 XmlSerializer xs = new XmlSerializer(typeof(UserSettings));
                 settings = (UserSettings)xs.Deserialize(r);
+                r.Close();
+                fs.Close();
                 link = settings.Url;
                 if (settings.UseProxy)
                 {
@@ -105,7 +107,7 @@ namespace MessagesUpdater
                 {
                     FileStream fl = new FileStream("link.ini", FileMode.Open);
                     System.IO.StreamReader r = new System.IO.StreamReader(fl, Encoding.Default);
-                    link = r.ReadToEnd();
+                    link = r.ReadToEnd().Trim();
                     r.Close();
                     fl.Close();
                 }
